@@ -85,9 +85,8 @@ namespace Brisanor.Extensions.Initializer
         public virtual void Initialize() { }
 
         public virtual void ReInitialize(){
-            // Every ReInitialize call adds another Initialize handler, so repeated
-            // reinitialisation runs Initialize once more each time.
             if (!initialize) {
+                initializer.reinitialize -= Initialize;
                 initializer.reinitialize += Initialize;
             }
         }

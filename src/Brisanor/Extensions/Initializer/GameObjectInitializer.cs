@@ -1,0 +1,6 @@
+namespace Brisanor.Extensions.Initializer
+{
+    public class GameObjectInitializer : DATAInitializer
+    {
+    }
+}

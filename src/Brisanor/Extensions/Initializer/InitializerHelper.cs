@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Brisanor.Extensions.Initializer
+{
+    public class InitializerHelper : MonoBehaviour
+    {
+    }
+}
