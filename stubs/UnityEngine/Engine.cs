@@ -15,11 +15,13 @@ namespace UnityEngine
         internal static HashSet<KeyCode> pressed = new HashSet<KeyCode>();
 
         /// <summary>
-        /// Plays one frame: Start for new behaviours, Update, then the coroutines; then the pressed keys are released.
+        /// Plays one frame: Start for new behaviours, Update, then the coroutines started before this frame;
+        /// then the pressed keys are released.
         /// </summary>
         public static void Frame(float deltaTime)
         {
             Time.deltaTime = deltaTime;
+            var resumed = coroutines.ToList();
             foreach (var behaviour in Object.FindObjectsOfType<MonoBehaviour>().Where(x => !x.started))
             {
                 behaviour.started = true;
@@ -30,7 +32,7 @@ namespace UnityEngine
                 if (behaviour && behaviour.gameObject.activeSelf)
                     Send(behaviour, "Update");
             }
-            foreach (var coroutine in coroutines.ToList())
+            foreach (var coroutine in resumed)
                 coroutine.Step();
             pressed.Clear();
         }
