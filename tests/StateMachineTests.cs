@@ -137,6 +137,14 @@ public class StateMachineTests : SceneTest
     }
 
     [Fact]
+    public void TransitionWithoutConditionsRunsItsExitOnce()
+    {
+        var (machine, steps) = Run(Graph(CheckTypes.OnUpdate, ExitTypes.Wait, true));
+        Play(3);
+        Assert.Equal(new[] { "exit", "arrive" }, steps.log);
+    }
+
+    [Fact]
     public void TriggersReachOneMachineOrEveryLiveOne()
     {
         var (machine, steps) = Run(TriggerGraph());

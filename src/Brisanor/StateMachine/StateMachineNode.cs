@@ -174,6 +174,7 @@ namespace Brisanor.StateMachine
                         {
                             ChangeState(stateChange[j], port.connections[0].node);
                             graph.Update();
+                            return;
                         }
                     }
 
@@ -245,6 +246,7 @@ namespace Brisanor.StateMachine
                         {
                             ChangeState(stateChange[j], port.connections[0].node);
                             graph.Update();
+                            return;
                         }
                     }
 
