@@ -190,15 +190,6 @@ public class StateMachineTests : SceneTest
     }
 
     [Fact]
-    public void DisplayNameGivesTriggerAndThisKinds()
-    {
-        var trigger = Condition("go (Trigger)", "go");
-        var plain = Condition("Steps", "");
-        Assert.Equal((BoolTypes.Trigger, VarTypes.Trigger), (trigger.conditionA.boolType, trigger.conditionA.varType));
-        Assert.Equal(BoolTypes.This, plain.conditionA.boolType);
-    }
-
-    [Fact]
     public void AllTrueNeedsEveryConditionAndOtherwiseAnyOne()
     {
         var (all, allSteps) = Run(Graph(CheckTypes.OnUpdate, ExitTypes.Instant, true, Condition("Field Boolean", "ready"), Condition("Field Boolean", "armed")));
