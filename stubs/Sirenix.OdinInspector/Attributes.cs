@@ -11,17 +11,12 @@ namespace Sirenix.OdinInspector
 
     public enum InlineEditorModes
     {
-        GUIOnly,
-        GUIAndHeader,
         GUIAndPreview
     }
 
     public enum InfoMessageType
     {
-        None,
-        Info,
-        Warning,
-        Error
+        Warning
     }
 
     public class ReadOnlyAttribute : Attribute
@@ -50,7 +45,7 @@ namespace Sirenix.OdinInspector
 
     public class InlineEditorAttribute : Attribute
     {
-        public InlineEditorAttribute(InlineEditorModes mode = InlineEditorModes.GUIOnly) { }
+        public InlineEditorAttribute(InlineEditorModes mode = InlineEditorModes.GUIAndPreview) { }
     }
 
     public class RequiredAttribute : Attribute
