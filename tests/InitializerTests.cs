@@ -123,7 +123,7 @@ public class InitializerTests : SceneTest
     [Fact]
     public void DependencyListFlagsEachComponentScript()
     {
-        new GameObject("player").AddComponent<Player>();
+        new GameObject("status").AddComponent<PlayerStatus>();
         var dependencies = ScriptableObject.CreateInstance<AllDependencies>();
         dependencies.allComponents = new[] { nameof(Score), nameof(Settings), nameof(Wallet) }.Select(x => (Object)new TextAsset { name = x }).ToList();
         var speed = new TextAsset { name = nameof(Speed) };

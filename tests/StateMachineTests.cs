@@ -136,10 +136,17 @@ public class StateMachineTests : SceneTest
         Assert.Equal("arrive", waitingSteps.log.Last());
     }
 
-    [Fact]
-    public void TransitionWithoutConditionsRunsItsExitOnce()
+    [Theory]
+    [InlineData(CheckTypes.OnUpdate)]
+    [InlineData(CheckTypes.OnStart)]
+    public void TransitionWithoutConditionsRunsItsExitOnce(CheckTypes check)
     {
-        var (machine, steps) = Run(Graph(CheckTypes.OnUpdate, ExitTypes.Wait, true));
+        var graph = Graph(check, ExitTypes.Wait, true);
+        var a = (StateMachineNode)graph.nodes[0];
+        var c = NewNode(graph, "Enter", "Patrol");
+        a.stateChange.Add(new Node.StateChange { checkTypes = CheckTypes.OnFinish });
+        a.ports.values.Add(new NodePort { fieldName = StateMachineStatics.portID + 1, node = a, connections = { new NodePort.Connection { node = c } } });
+        var (machine, steps) = Run(graph);
         Play(3);
         Assert.Equal(new[] { "exit", "arrive" }, steps.log);
     }

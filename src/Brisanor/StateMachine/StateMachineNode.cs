@@ -240,6 +240,11 @@ namespace Brisanor.StateMachine
 
                     if (conditionCount == 0)
                     {
+                        if (graph.state != stateCheck)
+                        {
+                            return;
+                        }
+
                         var port = GetOutputPort(StateMachineStatics.portID + j);
 
                         if (port.connections.Count != 0)

@@ -32,10 +32,12 @@ public class AllDependencies : ScriptableObject{
 
     [Button()]
     public void OnEnable(){
-        // Types are looked up in the assembly of whichever MonoBehaviour is found first, so this
-        // throws when no MonoBehaviour is loaded.
-        var asm = FindObjectOfType<MonoBehaviour>().GetType().Assembly;
-        var assemblyTypes = asm.GetTypes();
+        // Types are looked up in this script's assembly and in those built on it, where every
+        // script that carries the inject attributes lives.
+        var asm = GetType().Assembly;
+        var assemblyTypes = AppDomain.CurrentDomain.GetAssemblies()
+            .Where(x => x == asm || x.GetReferencedAssemblies().Any(y => y.FullName == asm.FullName))
+            .SelectMany(x => x.GetTypes()).ToArray();
 
         // Both lists are rebuilt from scratch on every enable or button press, so manual edits to
         // them are discarded.
