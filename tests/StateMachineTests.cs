@@ -142,7 +142,7 @@ public class StateMachineTests : SceneTest
     public void TransitionWithoutConditionsRunsItsExitOnce(CheckTypes check)
     {
         var graph = Graph(check, ExitTypes.Wait, true);
-        var a = (StateMachineNode)graph.nodes[0];
+        var a = graph.nodes[0];
         var c = NewNode(graph, "Enter", "Patrol");
         a.stateChange.Add(new Node.StateChange { checkTypes = CheckTypes.OnFinish });
         a.ports.values.Add(new NodePort { fieldName = StateMachineStatics.portID + 1, node = a, connections = { new NodePort.Connection { node = c } } });
