@@ -180,18 +180,18 @@ namespace Brisanor.StateMachine
 
                     // In all-true mode, evaluation stops at the first false condition, so later
                     // trigger conditions are not consumed.
-                    var temp = true;
+                    var allPassed = true;
                     if (graph.currentState.stateChange[j].allTrue)
                     {
                         for (int k = 0; k < conditionCount; k++)
                         {
-                            if (temp)
+                            if (allPassed)
                             {
-                                temp = graph.currentState.stateChange[j].condition[k].EvaluateCondition;
+                                allPassed = graph.currentState.stateChange[j].condition[k].EvaluateCondition;
                             }
                         }
 
-                        if (temp)
+                        if (allPassed)
                         {
                             var port = GetOutputPort(StateMachineStatics.portID + j);
 
@@ -255,7 +255,7 @@ namespace Brisanor.StateMachine
                         }
                     }
 
-                    var temp = true;
+                    var allPassed = true;
                     if (stateChange[j].allTrue)
                     {
                         for (int k = 0; k < conditionCount; k++)
@@ -265,13 +265,13 @@ namespace Brisanor.StateMachine
                                 return;
                             }
 
-                            if (temp)
+                            if (allPassed)
                             {
-                                temp = stateChange[j].condition[k].EvaluateCondition;
+                                allPassed = stateChange[j].condition[k].EvaluateCondition;
                             }
                         }
 
-                        if (temp)
+                        if (allPassed)
                         {
                             var port = GetOutputPort(StateMachineStatics.portID + j);
 
