@@ -142,15 +142,13 @@ public class GeneticManager : MonoBehaviour
     /// </summary>
     private float FitnessFunction(int index)
     {
-        float score = 0;
         DNA<float> dna = ga.Population[index];
         if (dna.Genes[0] <= 0)
         {
             return 0;
         }
-        score = dna.Genes[0] + dna.Genes[11];
 
-        return score;
+        return dna.Genes[0] + dna.Genes[11];
     }
 
     /// <summary>

@@ -56,7 +56,7 @@ namespace XNode
                     case VarTypes.Bool:
                         // comparerIndex is the expected value, with 0 meaning false and any other
                         // number true.
-                        return (ConditionValue == System.Convert.ToBoolean(conditionA.comparerIndex)) ? true : false;
+                        return ConditionValue == System.Convert.ToBoolean(conditionA.comparerIndex);
                     default:
                         break;
                 }

@@ -28,7 +28,7 @@ public class AllDependencies : ScriptableObject{
     /// Only script files (TextAsset) are listed, so both lists hold scripts rather than component
     /// or data instances.
     /// </summary>
-    public bool PopulateScripts(Object txt) => txt is TextAsset ? true : false;
+    public bool PopulateScripts(Object txt) => txt is TextAsset;
 
     [Button()]
     public void OnEnable(){
